@@ -276,9 +276,9 @@ public class Car : UnityEngine.MonoBehaviour
         // The Scr check makes this run at most once per level.
         if (M.Scr == M.ScrGame.GAMEPLAY)
         {
+            M.MossionLoose++;
             common();
             M.Scr = M.ScrGame.GAMEOVER;
-            M.MossionLoose++;
             GOCount = 0;
         }
     }
@@ -287,8 +287,8 @@ public class Car : UnityEngine.MonoBehaviour
     {
         if (M.Scr == M.ScrGame.GAMEPLAY)
         {
-            common();
             M.Level++;
+            common();
             M.Scr = M.ScrGame.GAMEWIN;
             setStop();
 
