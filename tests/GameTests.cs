@@ -8,7 +8,7 @@ using Xunit;
 [assembly: CollectionBehavior(DisableTestParallelization = true)]
 
 // The jobs of the game, played through the example's scenes and the stand-in's player loop.
-public class GameTests
+public class GameTests : IDisposable
 {
     readonly StringWriter output = new StringWriter();
 
@@ -22,6 +22,11 @@ public class GameTests
         Engine.quit = false;
         Console.SetOut(output);
         Example.Start();
+    }
+
+    public void Dispose()
+    {
+        File.Delete(PlayerPrefs.path);
     }
 
     static void Run(params string[] commands)
@@ -202,6 +207,7 @@ public class GameTests
         Example.Start();
         Run("click MoreGame");
         M.MoreUrl = url;
+        File.Delete(list);
         var urls = output.ToString().Split('\n').Where(l => l.StartsWith("OpenURL")).Select(l => l.Split("id=")[1].Trim());
         Assert.Equal(new[] { Application.bundleIdentifier, "com.example.highwaytraffic", "com.example.cityautoracing", "com.example.listed", "com.example.trafficracing" }, urls);
     }
