@@ -50,14 +50,14 @@ namespace UnityEngine
             Input.pressed.Clear();
         }
 
-        // The behaviours of active objects, under root or in the whole scene.
-        public static MonoBehaviour[] Behaviours(GameObject root = null)
+        // The behaviours of active objects, in the whole scene or in the given ones.
+        public static MonoBehaviour[] Behaviours(IEnumerable<GameObject> among = null)
         {
-            var all = root == null ? objects : objects.Where(g => g == root || IsUnder(g.transform, root.transform));
-            return all.Where(g => g.activeInHierarchy).SelectMany(g => g.components.OfType<MonoBehaviour>()).ToArray();
+            return (among ?? objects).Where(g => g.activeInHierarchy).SelectMany(g => g.components.OfType<MonoBehaviour>()).ToArray();
         }
 
-        static bool IsUnder(Transform t, Transform root) => t.parent != null && (t.parent == root || IsUnder(t.parent, root));
+        // An object and all that stands under it.
+        internal static IEnumerable<GameObject> Tree(GameObject g) => g.transform.children.SelectMany(c => Tree(c.gameObject)).Prepend(g);
 
         internal static Collider[] Colliders() => objects.SelectMany(g => g.components.OfType<Collider>()).ToArray();
 
@@ -72,8 +72,7 @@ namespace UnityEngine
 
         internal static void Remove(GameObject g)
         {
-            objects.Remove(g);
-            foreach (var child in g.transform.children) Remove(child.gameObject);
+            foreach (var o in Tree(g).ToArray()) objects.Remove(o);
         }
 
         static void Each(string method)

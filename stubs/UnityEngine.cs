@@ -18,7 +18,7 @@ namespace UnityEngine
             var g = Clone(o, null);
             g.transform.position = o.transform.position;
             g.transform.rotation = o.transform.rotation;
-            foreach (var b in Engine.Behaviours(g)) Engine.Awake(b);
+            foreach (var b in Engine.Behaviours(Engine.Tree(g))) Engine.Awake(b);
             return g;
         }
 
