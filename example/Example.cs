@@ -116,8 +116,8 @@ public static class Example
         var garage = Txt("Garage", c, "Garage").transform;
         var s = canvas.gameObject.AddComponent<ButtonScr>();
         s.mCanvas = canvas;
-        // The stat bars, at children 1, 3, 5, 7 and 9, shown on every screen.
-        s.mGC_Value = Obj("Stats", c);
+        // The garage's stat bars, at children 1, 3, 5, 7 and 9.
+        s.mGC_Value = Obj("Stats", garage);
         for (int i = 0; i < 10; i++)
         {
             var stat = Obj("stat" + i, s.mGC_Value.transform);

@@ -75,9 +75,9 @@ public class ButtonScr : MonoBehaviour
 
     public void Update()
     {
-        if (M.Scr == M.ScrGame.GAMESPLASH)
+        if (M.Scr == M.ScrGame.GAMEGARAGE)
         {
-            // Only while the screen is GAMESPLASH, each stat bar grows by 0.05 per frame until it
+            // Only while the screen is GAMEGARAGE, each stat bar grows by 0.05 per frame until it
             // reaches stat × 0.01. For example, a stat of 75 reaches 0.75 in 15 frames. A stat of
             // 73 stops at 0.75, because the check runs before the step. Image clamps fillAmount to
             // 0..1.
@@ -327,8 +327,8 @@ public class ButtonScr : MonoBehaviour
     public void MoreGame()
     {
         // The package id is the field after the first '#' in the downloaded text. It is used only
-        // if longer than 5 characters; otherwise the fixed id is used.
-        if (M.www != null && M.www.isDone && M.www.text.Split("#"[0])[1].Length > 5)
+        // if there and longer than 5 characters; otherwise the fixed id is used.
+        if (M.www != null && M.www.isDone && M.www.text.Split("#"[0]).Length > 1 && M.www.text.Split("#"[0])[1].Length > 5)
         {
             Application.OpenURL("https://play.google.com/store/apps/details?id=" + M.www.text.Split("#"[0])[1]);
         }

@@ -60,17 +60,17 @@ public class GameTests : IDisposable
     }
 
     [Fact]
-    public void Open_LoadsProgress_AndTheBarsGrowToTheCarsStats()
+    public void Open_LoadsProgress_AndTheGarageBarsGrowToTheCarsStats()
     {
         PlayerPrefs.path += ".saved";
         File.WriteAllLines(PlayerPrefs.path, new[] { "Level=7", "canNo=3", "carVal3=0" });
         Example.Start();
-        Run("frames 30");
         Assert.Equal(7, M.Level);
         Assert.Equal(3, M.canNo);
         Assert.Equal(0, M.carVal[3]);
         Assert.Equal(100, M.carVal[1]);
         Assert.Equal(M.ScrGame.GAMESPLASH, M.Scr);
+        Run("key Escape", "frames 1", "click No", "frames 30");
         for (int k = 0; k < 5; k++)
         {
             float stat = M.carEng[3, k] * 0.01f;
