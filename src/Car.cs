@@ -25,8 +25,8 @@ public class Car : UnityEngine.MonoBehaviour
     float sxx = 0.1f, syy = 0.013f, szz = 0.1f;
     private void Awake()
     {
-        // -1 is SleepTimeout.NeverSleep, so the screen stays on while driving.
-        UnityEngine.Screen.sleepTimeout = -1;
+        // The screen stays on while driving.
+        UnityEngine.Screen.sleepTimeout = UnityEngine.SleepTimeout.NeverSleep;
         // The sources exist only if sound was on at Awake; later calls check them for null.
         if (M.setSound)
         {
