@@ -103,26 +103,26 @@ public class Car : UnityEngine.MonoBehaviour
         }
 
         // challange
-        int ii = M.Level % M.Lvl;
+        int lvl = M.Level % M.Lvl;
         // Distance is counted at 0.2 of world units.
         M.mDistance += UnityEngine.Vector3.Distance(transform.position, lastPosition) * .2f;
         lastPosition = transform.position;
         // A goal is active only if its CHAL entry is above zero; meeting any active goal, or
         // parking, ends the level.
-        if (M.mDistance > M.CHAL[ii, 0] * M.DIS && M.CHAL[ii, 0] > 0
-            || UnityEngine.Time.timeSinceLevelLoad >= M.mTime + M.CHAL[ii, 1] * M.TIM && M.CHAL[ii, 1] > 0
-            || M.mGCoin >= M.CHAL[ii, 2] * M.CIN && M.CHAL[ii, 2] > 0
+        if (M.mDistance > M.CHAL[lvl, 0] * M.DIS && M.CHAL[lvl, 0] > 0
+            || UnityEngine.Time.timeSinceLevelLoad >= M.mTime + M.CHAL[lvl, 1] * M.TIM && M.CHAL[lvl, 1] > 0
+            || M.mGCoin >= M.CHAL[lvl, 2] * M.CIN && M.CHAL[lvl, 2] > 0
             || M.Parking
-            || (M.mCrossCar >= M.CHAL[ii, 5] * M.CIN && M.CHAL[ii, 5] > 0))
+            || (M.mCrossCar >= M.CHAL[lvl, 5] * M.CIN && M.CHAL[lvl, 5] > 0))
         {
             // With a coin, speed or cars-passed goal, reaching the distance or time limit first
             // counts as a loss.
-            if (M.CHAL[ii, 2] > 0
-                || M.CHAL[ii, 4] > 0
-                || M.CHAL[ii, 5] > 0)
+            if (M.CHAL[lvl, 2] > 0
+                || M.CHAL[lvl, 4] > 0
+                || M.CHAL[lvl, 5] > 0)
             {
-                if ((M.mDistance >= M.CHAL[ii, 0] * M.DIS && M.CHAL[ii, 0] > 0)
-                    || (UnityEngine.Time.timeSinceLevelLoad >= M.mTime + M.CHAL[ii, 1] * M.TIM && M.CHAL[ii, 1] > 0))
+                if ((M.mDistance >= M.CHAL[lvl, 0] * M.DIS && M.CHAL[lvl, 0] > 0)
+                    || (UnityEngine.Time.timeSinceLevelLoad >= M.mTime + M.CHAL[lvl, 1] * M.TIM && M.CHAL[lvl, 1] > 0))
                 {
                     gameOver();
                 }
@@ -137,9 +137,9 @@ public class Car : UnityEngine.MonoBehaviour
             }
         }
         // Going faster than the level's limit, in displayed km/h units, loses the level.
-        if (M.CHAL[ii, 3] > 0)
+        if (M.CHAL[lvl, 3] > 0)
         {
-            if (M.CHAL[ii, 3] < transform.GetComponent<UnityEngine.Rigidbody>().velocity.magnitude * M.SPD)
+            if (M.CHAL[lvl, 3] < transform.GetComponent<UnityEngine.Rigidbody>().velocity.magnitude * M.SPD)
             {
                 gameOver();
             }
